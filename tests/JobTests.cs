@@ -172,7 +172,8 @@ namespace Project_Exceed.Tests
             var start = new ProcessStartInfo("dotnet", "ProjectExceed.dll") { WorkingDirectory = Path.GetDirectoryName(typeof(Game1).Assembly.Location) };
             using (Process game = Process.Start(start))
             {
-                Assert.False(game.WaitForExit(4000));
+                using (Process shown = Process.Start("timeout", "60 xdotool search --sync --onlyvisible --name ProjectExceed")) shown.WaitForExit();
+                Assert.False(game.WaitForExit(1000));
                 Xdo("mousemove 540 470");
                 Xdo("click 4");
                 Xdo("mousedown 1");
