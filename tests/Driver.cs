@@ -17,7 +17,8 @@ namespace Project_Exceed.Tests
 
     /// <summary>
     /// One real Game1 for the run, stepped a frame at a time as MonoGame's own run loop does: SDL's
-    /// events (the X pointer that xdotool moves and presses), then one Update and one Draw.
+    /// events (the X pointer that xdotool moves and presses), then one Update and one Draw. RunOneFrame
+    /// alone reads no events, so MonoGame 3.8.3's SdlGamePlatform.SdlRunLoop is reached by reflection.
     /// </summary>
     public sealed class Driver : IDisposable
     {
