@@ -103,7 +103,7 @@ namespace Project_Exceed.Tests
             return Enumerable.Range(0, 30).Where(s => fits(deck.getDeck[deck.getPositions[s]])).ToList();
         }
 
-        /// <summary>Puts the player's cursor on a slot and presses its select key once.</summary>
+        /// <summary>Puts the player's cursor on a slot and presses one key once, player A's select key unless told.</summary>
         internal static string Pick(Monsters m, Deck deck, int slot, Keys select = Keys.Z)
         {
             m.getCursor.position = slot;

@@ -100,8 +100,7 @@ namespace Project_Exceed.Tests
             Game game = d.NewPlay();
             Deck deck = Field<Deck>(game, "deck");
             Monsters a = Field<Monsters>(game, "A");
-            a.getCursor.vex = Game.getXY(0);
-            a.play(new KeyboardState(Keys.G), Ms(16), deck, "play");
+            Pick(a, deck, 0, Keys.G);
             Assert.Equal(1, a.getCursor.position);
             int zero = Slots(deck, c => c.getPair == 0)[0], one = Slots(deck, c => c.getPair == 1)[0];
             Pick(a, deck, zero);

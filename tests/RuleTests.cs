@@ -41,9 +41,7 @@ namespace Project_Exceed.Tests
             Monsters b = Field<Monsters>(game, "B");
             int Press(int from, Keys key)
             {
-                b.getCursor.position = from;
-                b.getCursor.vex = Game.getXY(from);
-                b.play(new KeyboardState(key), Ms(16), deck, "play");
+                Pick(b, deck, from, key);
                 return b.getCursor.position;
             }
             Assert.Equal(29, Press(20, Keys.Left));
