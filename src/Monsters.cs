@@ -257,7 +257,7 @@ namespace Project_Exceed
             }
 
             //ตรวจสอบ cursor
-            if (cursor.vex == Game.getXY(cursor.position) && enterTime.update(gameTime))
+            if (cursor.vex == Game.getXY(cursor.position) && selectCards.Count < 2 && enterTime.update(gameTime))
             {
 
                 //เช็คกDราSDสำหรับเลือก

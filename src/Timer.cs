@@ -32,7 +32,7 @@ namespace Project_Exceed
         /// </returns>
         public bool update(GameTime gameTime)
         {
-            t += gameTime.ElapsedGameTime.Milliseconds;
+            t += gameTime.ElapsedGameTime.TotalMilliseconds;
 
             return t >= maxTime;
         }

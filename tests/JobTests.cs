@@ -141,6 +141,12 @@ namespace Project_Exceed.Tests
             Assert.Equal((100, 100), (a.currentHP, b.currentHP));
             game.update(Ms(999), ref state);
             Assert.Equal((90, 90), (a.currentHP, b.currentHP));
+
+            // Ten seconds of the game's own 1/60 s frames.
+            game = d.NewPlay();
+            var frame = new Microsoft.Xna.Framework.GameTime(System.TimeSpan.Zero, d.Game1.TargetElapsedTime);
+            for (int i = 0; i < 600; i++) game.update(frame, ref state);
+            Assert.Equal(90, Field<Monsters>(game, "A").currentHP);
         }
 
         [Fact]
