@@ -37,17 +37,16 @@ namespace Project_Exceed {
             // Setting the state also switches the audio: "start" loops the match music, "over"
             // stops it and loops the win sound.
             set {
-                string state = value;
-                if (state == "start") {
+                if (value == "start") {
                     MediaPlayer.IsRepeating = true;
                     MediaPlayer.Play(gameSound);
                 }
-                else if (state == "over") {
+                else if (value == "over") {
                     MediaPlayer.Stop();
                     this.sound.IsLooped = true;
                     this.sound.Play();
                 }
-                    this.GameState = state;
+                    this.GameState = value;
             }
         }
 
@@ -206,8 +205,8 @@ namespace Project_Exceed {
                 A.createTexure(gameTime);
                 B.createTexure(gameTime);
 
-                this.spriteBatch.Draw(A.data.tex, A.vec, new Rectangle(A.data.reg.X, A.data.reg.Y, A.data.reg.Width, A.data.reg.Height), Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
-                this.spriteBatch.Draw(B.data.tex, B.vec, new Rectangle(B.data.reg.X, B.data.reg.Y, B.data.reg.Width, B.data.reg.Height), Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
+                this.spriteBatch.Draw(A.data.tex, A.vec, A.data.reg, Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
+                this.spriteBatch.Draw(B.data.tex, B.vec, B.data.reg, Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
 
                 if (A.isThrow) {
                     // A's weapon flies right 10 pixels a frame, growing as it spins, until it
@@ -247,7 +246,7 @@ namespace Project_Exceed {
 
                 
                 //b
-                this.spriteBatch.Draw(hpTex, new Vector2((int)Math.Ceiling(648 + ((float)((float)B.maxHP - (float)B.currentHP) / (float)B.maxHP) * 376), 0), new Rectangle(0, 0, (int)((double)B.currentHP / B.maxHP * 376), 45), Color.White, 0f, new Vector2(0, 0), 1f, SpriteEffects.FlipHorizontally, 1f);
+                this.spriteBatch.Draw(hpTex, new Vector2((int)Math.Ceiling(648 + (float)(B.maxHP - B.currentHP) / B.maxHP * 376), 0), new Rectangle(0, 0, (int)((double)B.currentHP / B.maxHP * 376), 45), Color.White, 0f, new Vector2(0, 0), 1f, SpriteEffects.FlipHorizontally, 1f);
             }
         }
 
@@ -258,7 +257,7 @@ namespace Project_Exceed {
             if (gameState == "play" || gameState == "start" || gameState == "show") {
                 //draw cursor
                 
-                Color color = new Color(Color.White, (byte)200);
+                Color color = new Color(Color.White, 200);
                 this.spriteBatch.Draw(A.getCursor.tex, A.getCursor.vex, null, color, 0f, new Vector2(50, 70), 1f, SpriteEffects.None, 1f);
                 // Lower alpha marks cards already picked, so they stand apart from the live
                 // cursor.
@@ -267,7 +266,7 @@ namespace Project_Exceed {
                     this.spriteBatch.Draw(A.getCursor.tex, getXY(i), null, color, 0f, new Vector2(50, 70), 1f, SpriteEffects.None, 1f);
                 }
 
-                color = new Color(Color.White, (byte)200);
+                color = new Color(Color.White, 200);
                 this.spriteBatch.Draw(B.getCursor.tex, B.getCursor.vex, null, color, 0f, new Vector2(50, 70), 1f, SpriteEffects.None, 1f);
                 color.A = 150;
                 foreach (int i in B.selectCards) {

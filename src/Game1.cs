@@ -38,8 +38,7 @@ namespace Project_Exceed {
             get { return this.State; }
 
             set {
-                string state = value;
-                this.State = state;
+                this.State = value;
             }
         }
 
@@ -97,9 +96,7 @@ namespace Project_Exceed {
         
         protected override void Update(GameTime gameTime) {
             // Allows the game to exit
-            GamePadState state1 = GamePad.GetState(PlayerIndex.One);
-            GamePadButtons gamePad = state1.Buttons;
-            if (gamePad.Back == ButtonState.Pressed)
+            if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                 this.Exit();
             
             mouseState = Mouse.GetState();

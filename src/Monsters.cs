@@ -130,14 +130,13 @@ namespace Project_Exceed
             get { return State; }
             set
             {
-                String a = value;
-                if (a == "hurt")
+                if (value == "hurt")
                 {
                     hit.Play();
                 }
                 stateStep = 0;
                 stateTime = new Timer(stateDelay);
-                State = a;
+                State = value;
             }
         }
         public int getStateStep
