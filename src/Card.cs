@@ -72,7 +72,7 @@ namespace Project_Exceed
             get { return tex; }
             set { tex = value; }
         }
-        public Vector2 vecture
+        public Vector2 vector
         {
             get { return vex; }
             set { vex = value; }

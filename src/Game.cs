@@ -202,8 +202,8 @@ namespace Project_Exceed {
 
         private void drawFight(GameTime gameTime) {
             if (gameState == "play" || gameState == "start" || gameState == "show") {
-                A.createTexure(gameTime);
-                B.createTexure(gameTime);
+                A.createTexture(gameTime);
+                B.createTexture(gameTime);
 
                 this.spriteBatch.Draw(A.data.tex, A.vec, A.data.reg, Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
                 this.spriteBatch.Draw(B.data.tex, B.vec, B.data.reg, Color.White, 0f, new Vector2(95, 116), 1f, SpriteEffects.None, 1f);
@@ -252,7 +252,7 @@ namespace Project_Exceed {
 
         private void drawGame(GameTime gameTime) {
             // getPositions maps a board slot to an index in the deck's card list.
-            int[] cardProjections = deck.getPositions;
+            int[] positions = deck.getPositions;
             //play
             if (gameState == "play" || gameState == "start" || gameState == "show") {
                 //draw cursor
@@ -273,13 +273,13 @@ namespace Project_Exceed {
                     this.spriteBatch.Draw(B.getCursor.tex, getXY(i), null, color, 0f, new Vector2(50, 70), 1f, SpriteEffects.None, 1f);
                 }
                 //draw cards
-                for (int i = 0; i < cardProjections.Length; i++) {
+                for (int i = 0; i < positions.Length; i++) {
                     Vector2 temp = getXY(i);
 
                     // Matched cards are no longer visible and leave an empty slot.
-                    if (deck.getDeck[cardProjections[i]].visible) {
-                        if (deck.getDeck[cardProjections[i]].selected)
-                            this.spriteBatch.Draw(deck.getDeck[cardProjections[i]].tex, temp, null, Color.White, 0f, new Vector2(45, 65), 1f,  SpriteEffects.None, .5f);
+                    if (deck.getDeck[positions[i]].visible) {
+                        if (deck.getDeck[positions[i]].selected)
+                            this.spriteBatch.Draw(deck.getDeck[positions[i]].tex, temp, null, Color.White, 0f, new Vector2(45, 65), 1f,  SpriteEffects.None, .5f);
                         else
                             this.spriteBatch.Draw(deck.getBack, temp, null, Color.White, 0f, new Vector2(45, 65), 1f,  SpriteEffects.None, .5f);
                     }

@@ -146,7 +146,7 @@ namespace Project_Exceed
         /// <summary>
         /// Advances the animation for the current state and fills data with the frame to draw.
         /// </summary>
-        public void createTexure(GameTime gameTime)
+        public void createTexture(GameTime gameTime)
         {
             if (state == "normal")
             {
