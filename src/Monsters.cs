@@ -77,12 +77,12 @@ namespace Project_Exceed
         Cursor cursor;
         Keys selectKey;
         Keys leftKey;
-        Keys upKeys;
+        Keys upKey;
         Keys rightKey;
         Keys downKey;
 
         public List<int> selectCards;
-        public Monsters(ContentManager Content, string path, string direction, string cursor, int cursorPosition, Keys selectKey, Keys leftKey, Keys upKeys,
+        public Monsters(ContentManager Content, string path, string direction, string cursor, int cursorPosition, Keys selectKey, Keys leftKey, Keys upKey,
                         Keys rightKey, Keys downKey, Vector2 vec)
         {
             normalTex = Content.Load<Texture2D>(path + direction + "-normal");
@@ -104,7 +104,7 @@ namespace Project_Exceed
             this.cursor = new Cursor(Content.Load<Texture2D>(cursor), cursorPosition);
             this.selectKey = selectKey;
             this.leftKey = leftKey;
-            this.upKeys = upKeys;
+            this.upKey = upKey;
             this.rightKey = rightKey;
             this.downKey = downKey;
             // Goes through the state property, so the step and the frame timer are initialised
@@ -297,7 +297,7 @@ namespace Project_Exceed
                     }
                 }
                 //เช็คด้านบน
-                if (keyState.IsKeyDown(upKeys))
+                if (keyState.IsKeyDown(upKey))
                 {
 
                     cursor.position -= 10;
