@@ -104,11 +104,11 @@ namespace Project_Exceed.Tests
         }
 
         /// <summary>Puts the player's cursor on a slot and presses one key once, player A's select key unless told.</summary>
-        internal static string Pick(Monsters m, Deck deck, int slot, Keys select = Keys.Z)
+        internal static string Pick(Monsters m, Deck deck, int slot, Keys key = Keys.Z)
         {
             m.getCursor.position = slot;
             m.getCursor.vex = Game.getXY(slot);
-            return m.play(new KeyboardState(select), Ms(1), deck, "play");
+            return m.play(new KeyboardState(key), Ms(1), deck, "play");
         }
 
         /// <summary>Picks two slots, then lets the reveal run out so that the pair is judged.</summary>
